@@ -80,7 +80,7 @@ public class DM_CardThumb : MonoBehaviour {
         
 
         specialRule.SetActive(true);
-        if (data.specialFeature == SpecFeature.None)
+        if (data.specialFeature == CardGameTypes.SpecialFeature.NONE)
         {
             specialRule.SetActive(false);
         }

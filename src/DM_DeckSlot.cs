@@ -133,7 +133,7 @@ public class DM_DeckSlot : MonoBehaviour
         }
     }
 
-    protected void PushCard(int a_cardIndex)
+    public void PushCard(int a_cardIndex)
     {
         gameObject.GetComponent<DM_CardThumb>().SetCardData(a_cardIndex, true);
         gameObject.GetComponent<DM_CardThumb>().EnableCardDetails(true);

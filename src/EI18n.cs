@@ -46,5 +46,9 @@ public enum EI18n
     SFHate, 
     SFHateDesc, 
     SFCorruption, 
-    SFCorruptionDesc
+    SFCorruptionDesc,
+    SFBraveryDesc,
+    SFTreatmentDesc,
+    SFAbundanceDesc,
+    SFBlessingDesc
 }

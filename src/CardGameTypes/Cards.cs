@@ -23,6 +23,7 @@ namespace CardGameTypes
 		TREATMENT       = 12,
 		ABUNDANCE       = 13,
 		BLESSING        = 14,
+		ERROR           = 15,
     }
 
 	public enum WallsConfiguration
