@@ -96,14 +96,17 @@ namespace UnityEngine
 					{
 						value = mapped;
 					}
-					else if (value is Object[])
+					else if (value is Array)
 					{
 						Array array = (Array)((Array)value).Clone();
+						int[] index = new int[array.Rank];
 						for (int i = 0; i < array.Length; i++)
 						{
-							object element = array.GetValue(i);
+							for (int dimension = array.Rank - 1, rest = i; dimension >= 0; rest /= array.GetLength(dimension), dimension--)
+								index[dimension] = rest % array.GetLength(dimension);
+							object element = array.GetValue(index);
 							if (element != null && a_copies.TryGetValue(element, out mapped))
-								array.SetValue(mapped, i);
+								array.SetValue(mapped, index);
 						}
 						value = array;
 					}
