@@ -36,7 +36,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Objects not kept by DontDestroyOnLoad go, then the scene's builder makes its objects,
-		/// which wake once all are made.
+		/// which wake once all are made, and start.
 		/// </summary>
 		public static void LoadScene(string a_name)
 		{
@@ -62,6 +62,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject root in roots.ToArray())
 				Activate(root);
+			StartNew();
 		}
 
 		/// <summary>
@@ -137,14 +138,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = FRAME_DURATION * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (Component component in ActiveComponents())
-			{
-				if (component is Behaviour && ((Behaviour)component).enabled && component.awoken && !component.started && component.gameObject.activeInHierarchy)
-				{
-					component.started = true;
-					Call(component, "Start");
-				}
-			}
+			StartNew();
 			DispatchMouse();
 			foreach (string message in new[] { "FixedUpdate", "Update" })
 			{
@@ -190,6 +184,21 @@ namespace UnityEngine
 				string name = sceneToLoad;
 				sceneToLoad = null;
 				LoadScene(name);
+			}
+		}
+
+		/// <summary>
+		/// Start, for each behaviour that has not started yet.
+		/// </summary>
+		static void StartNew()
+		{
+			foreach (Component component in ActiveComponents())
+			{
+				if (component is Behaviour && ((Behaviour)component).enabled && component.awoken && !component.started && component.gameObject.activeInHierarchy)
+				{
+					component.started = true;
+					Call(component, "Start");
+				}
 			}
 		}
 
@@ -295,7 +304,7 @@ namespace UnityEngine
 				Collect(child.gameObject, a_list);
 		}
 
-		public static void SendMessage(GameObject a_object, string a_message)
+		static void SendMessage(GameObject a_object, string a_message)
 		{
 			if (a_object == null || !a_object.activeInHierarchy)
 				return;
@@ -421,10 +430,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Escape,
-		Return,
-		Space,
 	}
 
 	public static class Input

@@ -129,8 +129,6 @@ namespace UnityEngine
 		internal bool keptOnLoad;
 		internal bool isPrefab;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string a_name) : this(a_name, null) { }
 
 		internal GameObject(string a_name, Transform a_parent)
@@ -246,8 +244,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
 		public Component GetComponent(Type a_type) { return gameObject.GetComponent(a_type); }
-
-		public Component GetComponent(string a_typeName) { return gameObject.GetComponent(a_typeName); }
 
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}
