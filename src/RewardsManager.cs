@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The rewards screen: a card drawn at random appears, Collect adds it to the player's cards.
@@ -18,7 +19,7 @@ public class RewardsManager : MonoBehaviour {
 
 	void Start () {
 		collectButton.SetActive(false);
-		System.Collections.Generic.List<CardData> cards = CardManager.instance.GetCards();
+		List<CardData> cards = CardManager.instance.GetCards();
 		cardId = cards[Random.Range(0, cards.Count)].index;
 		rewardCard.SetCard(cardId);
 		rewardCard.GetComponent<Animator>().SetTrigger("Appear");
