@@ -106,6 +106,7 @@ public class CG_GameManager : MonoBehaviour {
 		computerDeck.RemoveCard(blow.card.index);
 		GameObject card = GOFactory.instance.MakeACard();
 		card.GetComponent<CG_Card>().SetCardData(blow.card.index);
+		card.GetComponent<CG_Card>().SetCardTouchedDelegate(DisplayCardDetails);
 		CG_Board.instance.Put(card, PlayerId.PLAYER2, blow.slot);
 		EndTurn();
 	}

@@ -16,15 +16,16 @@ namespace UnityEngine
 		public Sprite sprite { get; set; }
 
 		/// <summary>
-		/// The sprite's size at the object's scale, around its position; empty where nothing is drawn.
+		/// The sprite's size at the object's scale, around its position; an empty box at the world origin where nothing is drawn.
 		/// </summary>
 		public Bounds bounds
 		{
 			get
 			{
-				bool drawn = enabled && sprite != null && gameObject.activeInHierarchy;
+				if (!enabled || sprite == null || !gameObject.activeInHierarchy)
+					return new Bounds(Vector3.zero, Vector3.zero);
 				Vector3 scale = transform.lossyScale;
-				return new Bounds(transform.position, drawn ? new Vector3(sprite.size.x * scale.x, sprite.size.y * scale.y) : Vector3.zero);
+				return new Bounds(transform.position, new Vector3(sprite.size.x * scale.x, sprite.size.y * scale.y));
 			}
 		}
 	}

@@ -104,6 +104,10 @@ public class DeckManagerTests : Game
 	public void APreviewOpensItsDetailsOrItsSecretFile()
 	{
 		Load("DeckManager");
+		Engine.Step();
+		Engine.MouseDown(150, 40);
+		Engine.MouseUp(150, 40);
+		Assert.Null(Shown("Canvas/SecretFile/CloseSecretFile"));
 		Engine.Press("Level2");
 		Engine.Step();
 		Engine.MouseDown(450, 170);

@@ -195,6 +195,16 @@ public class DuelTests : Game
 		Assert.Equal("Canvas/CardDetails/Name (640, 280) \"" + card.name + " (Level " + card.level + ")\"", Shown("Canvas/CardDetails/Name"));
 		Engine.Press("CloseDetails");
 		Assert.Null(Shown("Canvas/CardDetails/Name"));
+		WaitForPlayerTurn();
+		CG_Slot computerSlot = null;
+		for (int i = 0; i < 9; i++)
+			if ((i % 3 != slot.x || i / 3 != slot.y) && CG_Board.instance.GetCard(new CG_Slot(i % 3, i / 3)) != null)
+				computerSlot = new CG_Slot(i % 3, i / 3);
+		position = CG_Board.instance.GetSlotPosition(computerSlot);
+		card = CardManager.instance.getCard(CG_Board.instance.GetCard(computerSlot).GetIndex());
+		Engine.MouseDown(position.x, position.y);
+		Engine.MouseUp(position.x, position.y);
+		Assert.Equal("Canvas/CardDetails/Name (640, 280) \"" + card.name + " (Level " + card.level + ")\"", Shown("Canvas/CardDetails/Name"));
 	}
 
 	[Fact]
