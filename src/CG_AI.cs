@@ -125,6 +125,7 @@ public class CG_AI
                 {
                     Debug.Log("Best blow found : " + card.index + " at " + slot.x + ";" + slot.y + " - score = " + score + " - cost :"+cost);
                     bestScore = score;
+                    totalCost = cost;
                     CG_Blow blow = new CG_Blow(card, slot);
                     bestBlows.Clear();
                     bestBlows.Add(blow);

@@ -330,11 +330,10 @@ public class CG_Card : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Built with new rather than through a GameObject, so the result is not attached to a scene
-	/// object.
+	/// A new card made from the card template, with this card's data and its base values.
 	/// </summary>
 	public CG_Card Copy() {
-		CG_Card newCard = new CG_Card();
+		CG_Card newCard = GOFactory.instance.MakeACard().GetComponent<CG_Card>();
 		newCard.SetCardData(data.index);
 		return newCard;
 	}

@@ -52,7 +52,7 @@ public class DM_CardListScroll : ScrollWithDragAndDrop
             obj.name = touchedElement.name;
             currentCardDragged = obj;
 
-            currentDraggedCardPosition = obj.transform.GetSiblingIndex();
+            currentDraggedCardPosition = touchedElement.transform.GetSiblingIndex();
 
             // Detaching keeps the dragged copy from moving with the scroll.
             currentCardDragged.transform.SetParent(null);

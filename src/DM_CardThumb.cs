@@ -55,6 +55,7 @@ public class DM_CardThumb : MonoBehaviour {
 		else
         {
             index = -1;
+            data = null;
             EnableCardDetails(false);
             background.GetComponent<SpriteRenderer>().sprite = null;
 

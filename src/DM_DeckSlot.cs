@@ -55,7 +55,8 @@ public class DM_DeckSlot : MonoBehaviour
             {
                 Debug.Log("pop");
                 PopCard();
-                isPopped = true;
+                // An empty slot has no card to pop, so nothing is dragged.
+                isPopped = currentCardDragged != null;
             }
         }
         else

@@ -16,9 +16,8 @@ public class GOFactory : MonoBehaviour {
 		{
 			if (_instance == null)
 			{
-				// Unity does not support creating a MonoBehaviour with new, so this object has no
-				// templates set.
-				_instance = new GOFactory();
+				// Asked before this object's Start: the scene's factory is found.
+				_instance = FindObjectOfType<GOFactory>();
 			}
 			return _instance;
 		}
@@ -27,8 +26,6 @@ public class GOFactory : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Start runs after the scene loads, so calls to instance before then do not reach this
-		// object.
 		_instance = this;
 	}
 	

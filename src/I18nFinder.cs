@@ -1,14 +1,11 @@
 using UnityEngine;
 using System;
-using I18N;
 
 /// <summary>
 /// Finds the EI18n entry of a key; on first use it gives I18nManager its config and language.
 /// </summary>
 public static class I18nFinder
 {
-	private static readonly string s_ConfigResourcePath = "I18n";
-
 	public static bool Find(string a_key, ref EI18n a_index)
 	{
 		Initialize();
@@ -35,7 +32,7 @@ public static class I18nFinder
 	{
 		if (!I18nManager.HasConfig())
 		{
-			I18nManager.SetDefaultConfig(Resources.Load<I18nConfig>(s_ConfigResourcePath));
+			I18nManager.SetDefaultConfig(I18nManager.LoadConfig());
 			I18nManager.SetDefaultLanguage(Application.systemLanguage);
 		}
 	}

@@ -7,7 +7,7 @@ using I18N;
 /// </summary>
 public static class I18nManager
 {
-    public static readonly string s_I18nConfigFileName = "Assets/Scripts/Tools/I18n/I18n.asset";
+    public static readonly string s_I18nConfigFileName = "I18n";
 
     static private SystemLanguage s_Language = SystemLanguage.Thai;
     static I18nConfig s_Config = null;
@@ -97,8 +97,7 @@ public static class I18nManager
     static public AudioClip GetAudioClip(int index) { return GetAudioClip(s_Language, index); }
 
     /// <summary>
-    /// Resources.Load takes a path relative to a Resources folder; a full asset path that includes
-    /// "Assets/" and ".asset" does not match that form.
+    /// Resources.Load takes a path relative to a Resources folder, with no extension.
     /// </summary>
     static public I18nConfig LoadConfig()
     {

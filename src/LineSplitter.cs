@@ -44,6 +44,14 @@ public static class LineSplitter
 
                         offset += segmentLength ;
                     }
+
+                // A positive offset longer than the current piece is walked forward the same way,
+                // so the first piece never starts behind the line's start.
+                while(offset > (isSpace ? space : segmentLength))
+                {
+                    offset -= isSpace ? space : segmentLength;
+                    isSpace = !isSpace;
+                }
                 
                 for (int i = 0; i < segments.Length - 1; ++i)
                 {

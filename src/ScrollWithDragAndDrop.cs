@@ -100,9 +100,9 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 			if(isPagingEnable && Mathf.Abs(slowness) < 5)
 			{
 				pagingOrigin = transform.position.x;
-				// One card pitch is cardSize + cardSpace. With 100 and 20, x = 250 gives 2.08,
-				// which rounds up to 2 or 3 depending on the last drag direction.
-				float exactIndex = position.x / (cardSize + cardSpace);
+				// One card pitch is cardSize + cardSpace. With 100 and 20, x = 250 from the start
+				// gives 2.08, which rounds up to 2 or 3 depending on the last drag direction.
+				float exactIndex = (position.x - startPosition.x) / (cardSize + cardSpace);
 				int destIndex;
 				if(slowness > 0)
 					destIndex = Mathf.CeilToInt(exactIndex);
@@ -110,7 +110,8 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 					destIndex = Mathf.RoundToInt(exactIndex);
 				else
 					destIndex = Mathf.FloorToInt(exactIndex);
-				pagingDestination = destIndex * (cardSize + cardSpace);
+				// The snap stays within the bounds, so the row never pages past its last card.
+				pagingDestination = Mathf.Clamp(startPosition.x + destIndex * (cardSize + cardSpace), GetLeftBound(), GetRightBound());
 				pagingTime = 0;
 				// The duration scales with distance, so a full pitch takes 0.5 s and half a pitch
 				// 0.25 s.
@@ -228,7 +229,7 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 			return;
 
 		case DragNDropMode.ONLY_CURRENT_ITEM :
-			if(GetTouchedElement() != GetCard(GetCurrentItemIndex()))
+			if(!IsCurrentIemTouched())
 			{
 				currentState = ScrollState.STARTED;
 				return;
@@ -463,9 +464,9 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 
 	public int GetCurrentItemIndex()
 	{
-		// Rounds the scroll position to the nearest card index. Positions further right than the
-		// start give a negative index.
-		return (int)Mathf.Floor(0.5f + -transform.position.x / (cardSize + cardSpace));
+		// Rounds the scroll position, from the start, to the nearest card index. Positions further
+		// right than the start give a negative index.
+		return (int)Mathf.Floor(0.5f + (startPosition.x - transform.position.x) / (cardSize + cardSpace));
 	}
 
 	public void SetDragNDropMode(DragNDropMode a_mode)
@@ -473,8 +474,12 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 		dragNDropMode = a_mode;
 	}
 
+	/// <summary>
+	/// False when no card stands at the current index, as in an empty row.
+	/// </summary>
 	public bool IsCurrentIemTouched()
 	{
-		return GetTouchedElement() == GetCard(GetCurrentItemIndex());
+		int currentItemIndex = GetCurrentItemIndex();
+		return currentItemIndex >= 0 && currentItemIndex < GetNbOfElements() && GetTouchedElement() == GetCard(currentItemIndex);
 	}
 }

@@ -9,10 +9,12 @@ public class SoundManager : MonoBehaviour {
 
 	void Awake ()
 	{
-		// The first instance becomes the shared one. Later duplicates are destroyed.
+		// The first instance becomes the shared one and is kept across scenes. Later duplicates are
+		// destroyed.
 		if(instance == null)
 		{
 			instance = this;
+			DontDestroyOnLoad (gameObject);
 		}
 		else
 		{
@@ -20,10 +22,6 @@ public class SoundManager : MonoBehaviour {
 			{
 				Destroy(gameObject);
 			}
-
-			// This runs only when a second instance appears, so the first one is not kept across
-			// scenes by this call.
-			DontDestroyOnLoad (gameObject);
 		}
 	}
 

@@ -287,7 +287,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Every component of active objects, depth first: a child comes after its parent.
 		/// </summary>
-		static List<Component> ActiveComponents()
+		internal static List<Component> ActiveComponents()
 		{
 			List<Component> list = new List<Component>();
 			foreach (GameObject root in roots.ToArray())

@@ -28,6 +28,14 @@ namespace UnityEngine
 
 		public static void Destroy(Object a_object) { Engine.Destroy(a_object); }
 
+		/// <summary>
+		/// The first component of that type on an active object of the loaded scenes, or null.
+		/// </summary>
+		public static T FindObjectOfType<T>() where T : Component
+		{
+			return (T)Engine.ActiveComponents().Find(c => c is T);
+		}
+
 		public static void DontDestroyOnLoad(Object a_object)
 		{
 			GameObject go = a_object as GameObject ?? ((Component)a_object).gameObject;

@@ -97,6 +97,8 @@ public class DataTests : Game
 		Vector3[] line = { new Vector3(0, 0), new Vector3(5, 0) };
 		Assert.Equal(Flat(new[] { new Vector3(0, 0), new Vector3(1, 0), new Vector3(2, 0), new Vector3(4, 0) }), Flat(LineSplitter.SplitLine(line, 2, 1, 1)));
 		Assert.Equal(Flat(new[] { new Vector3(2, 0), new Vector3(4, 0) }), Flat(LineSplitter.SplitLine(line, 2, 1, 1, false, false)));
+		// An offset past the first dash starts in the gap after it.
+		Assert.Equal(Flat(new[] { new Vector3(0.5f, 0), new Vector3(2.5f, 0), new Vector3(3.5f, 0), new Vector3(5, 0) }), Flat(LineSplitter.SplitLine(line, 2, 1, 2.5f)));
 		Assert.Equal(Flat(new[] { new Vector3(0, 0), new Vector3(5, 0) }), Flat(LineSplitter.SplitLine(line, 0, 1)));
 		Assert.Null(LineSplitter.SplitLine(new[] { new Vector3(1, 1) }, 2, 1));
 	}

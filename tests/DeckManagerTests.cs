@@ -76,6 +76,8 @@ public class DeckManagerTests : Game
 		Assert.Equal("Deck/Slot4 (1040, 620) card_01_tb", Shown("Deck/Slot4"));
 		DragAndDrop(s_SlotX[4], 620, 640, 300);
 		Assert.Equal(new[] { -1, 2, 3, 4, -1 }, Deck());
+		DragAndDrop(s_SlotX[0], 620, s_SlotX[4], 620);
+		Assert.Equal(new[] { -1, 2, 3, 4, -1 }, Deck());
 
 		Load("CardGame");
 		Assert.Equal(new[] { 2, 3, 4 }, CG_GameManager.instance.playerDeck.GetCards().ConvertAll(c => c.index).ToArray());
@@ -98,6 +100,21 @@ public class DeckManagerTests : Game
 		Engine.Press("Level2");
 		Assert.Equal(14, Row("CardSelected").Count);
 		Assert.DoesNotContain("19", Row("CardSelected"));
+	}
+
+	[Fact]
+	public void AFlungRowStopsAtItsLastCardAndThePreviewsFollow()
+	{
+		Load("DeckManager");
+		Engine.MouseDown(600, 430);
+		Engine.MouseDrag(500, 430);
+		Engine.MouseDrag(-490, 430);
+		Engine.MouseDrag(-510, 430);
+		Engine.MouseUp(-510, 430);
+		Engine.Wait(2);
+		// 20 thumbs of 100 and 20 between, in a row 1280 wide; previews of 300.
+		Assert.Equal(-1100, GameObject.Find("CardList").transform.position.x);
+		Assert.Equal(-1100 * 300 / 120, GameObject.Find("CardSelected").transform.position.x);
 	}
 
 	[Fact]

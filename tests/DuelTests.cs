@@ -40,6 +40,7 @@ public class DuelTests : Game
 		Put(board, 20, PlayerId.PLAYER1, 1, 0);
 		Assert.Equal(new[] { PlayerId.PLAYER1, PlayerId.PLAYER1, PlayerId.PLAYER2 }, new[] { taken.owner, comboTaken.owner, stronger.owner });
 		Assert.Equal(Direction.RIGHT, taken.takenDirection);
+		Assert.Equal(Sides(taken), Sides(taken.Copy()));
 		Assert.Equal(2, board.GetNbOfCardsTaken());
 		Assert.Equal(5, board.GetFreeSlots().Count);
 		Assert.False(board.IsSlotEmpty(new CG_Slot(1, 0)));
@@ -112,6 +113,14 @@ public class DuelTests : Game
 		Assert.Equal(20, blow.card.index);
 		Assert.True(blow.slot.IsEqualTo(new CG_Slot(1, 0)) || blow.slot.IsEqualTo(new CG_Slot(0, 1)));
 		Assert.Equal(8, board.GetFreeSlots().Count);
+
+		// On an empty board no blow takes a card: the cheapest slot, where only card 1's right side (2)
+		// faces the board's edge, wins the tie.
+		CG_Board empty = GOFactory.instance.MakeABoard().GetComponent<CG_Board>();
+		empty.walls.SetConfiguration(WallsConfiguration.CONF_1);
+		deck.RemoveCard(20);
+		blow = new CG_AI().GetBestBlow(deck, empty, 5);
+		Assert.True(blow.slot.IsEqualTo(new CG_Slot(0, 1)));
 	}
 
 	static ScrollWithDragAndDrop PlayerScroll()

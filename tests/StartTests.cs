@@ -24,9 +24,11 @@ public class StartTests : Game
 		Load("MainMenu");
 		Assert.Equal("Canvas/Title (640, 600) \"The Moaning Words\"", Shown("Canvas/Title"));
 		Assert.Equal("Canvas/YourCards (640, 300) \"Your cards\"", Shown("Canvas/YourCards"));
+		SoundManager sounds = SoundManager.instance;
 		Engine.Press("Duels");
 		Engine.Wait(1.1f);
 		Assert.Equal("CardGame", Engine.sceneName);
+		Assert.True(sounds == SoundManager.instance);
 
 		Load("MainMenu");
 		Engine.Press("YourCards");
