@@ -15,24 +15,24 @@ public class CG_AI
     /// </summary>
     public int GetCardCost(CardData a_card, CG_Board a_board, CG_Slot a_slot)
     {
-        int n = 0;
+        int cost = 0;
         foreach (CardGameTypes.Direction dir in Enum.GetValues(typeof(CardGameTypes.Direction)))
         {
-            CG_Slot neighboorSlot = a_slot.GetNeighboorSlot(dir);
-            if (!neighboorSlot.IsValid() || !a_board.IsSlotEmpty(neighboorSlot) || a_board.IsThereAWall(a_slot, dir))
+            CG_Slot neighbourSlot = a_slot.GetNeighbourSlot(dir);
+            if (!neighbourSlot.IsValid() || !a_board.IsSlotEmpty(neighbourSlot) || a_board.IsThereAWall(a_slot, dir))
             {
-                CardGameTypes.Direction oneDir = Constants.GetOppositeDirection(dir);
-                if (a_card.GetValue(oneDir) == 0)
+                CardGameTypes.Direction oppositeDir = Constants.GetOppositeDirection(dir);
+                if (a_card.GetValue(oppositeDir) == 0)
                 {
-                    n += 10;
+                    cost += 10;
                 }
                 else
                 {
-                    n += a_card.GetValue(oneDir);
+                    cost += a_card.GetValue(oppositeDir);
                 }
             }
         }
-        return n;
+        return cost;
     }
 
     /// <summary>
@@ -45,8 +45,8 @@ public class CG_AI
 
         foreach (CardGameTypes.Direction dir in Enum.GetValues(typeof(CardGameTypes.Direction)))
         {
-            CG_Slot neighboorSlot = a_slot.GetNeighboorSlot(dir);
-            if (neighboorSlot.IsValid() && a_board.IsSlotEmpty(neighboorSlot) && !a_board.IsThereAWall(a_slot, dir))
+            CG_Slot neighbourSlot = a_slot.GetNeighbourSlot(dir);
+            if (neighbourSlot.IsValid() && a_board.IsSlotEmpty(neighbourSlot) && !a_board.IsThereAWall(a_slot, dir))
             {
                 switch (a_card.GetValue(dir))
                 {
@@ -76,7 +76,7 @@ public class CG_AI
     private List<CG_Blow> GetBestBlows(CG_Deck a_deck, CG_Board a_board, int a_turnNumber)
     {
         float bestScore = -10;
-        float totalCost = 1;
+        float bestCost = 1;
         List<CG_Slot> freeSlots = a_board.GetFreeSlots();
         List<CG_Blow> bestBlows = new List<CG_Blow>();
 
@@ -121,18 +121,17 @@ public class CG_AI
                 Debug.Log("Test blow : " + card.index + " at " + slot.x + ";" + slot.y);
 
                 //... and we store the blow with the best score
-                if (bestScore < score || (bestScore == score && cost < totalCost))
+                if (bestScore < score || (bestScore == score && cost < bestCost))
                 {
                     Debug.Log("Best blow found : " + card.index + " at " + slot.x + ";" + slot.y + " - score = " + score + " - cost :"+cost);
                     bestScore = score;
-                    totalCost = cost;
+                    bestCost = cost;
                     CG_Blow blow = new CG_Blow(card, slot);
                     bestBlows.Clear();
                     bestBlows.Add(blow);
                 }
                 else if (bestScore == score)
                 {
-                    bestScore = score;
                     CG_Blow blow = new CG_Blow(card, slot);
                     bestBlows.Add(blow);
                 }
@@ -152,18 +151,17 @@ public class CG_AI
     /// </summary>
     private CardData GetWeakestCard(CG_Deck a_deck)
     {
-        int maxTotalValue = 11;
+        int lowestHighestValue = 11;
         CardData weakestCard = null;
         for (int i = 0; i < a_deck.GetNbOfCards(); i++)
         {
             CardData card = a_deck.getCard(i);
-            int totalValue = 0;
-            totalValue = Mathf.Max(card.top, card.right);
-            totalValue = Mathf.Max(totalValue, card.left);
-            totalValue = Mathf.Max(totalValue, card.bottom);
-            if (totalValue < maxTotalValue)
+            int highestValue = Mathf.Max(card.top, card.right);
+            highestValue = Mathf.Max(highestValue, card.left);
+            highestValue = Mathf.Max(highestValue, card.bottom);
+            if (highestValue < lowestHighestValue)
             {
-                maxTotalValue = totalValue;
+                lowestHighestValue = highestValue;
                 weakestCard = card;
             }
         }

@@ -74,7 +74,7 @@ public class CG_Board : MonoBehaviour, ICardReceiver {
 		if (a_slot.IsEqualTo(center)) {
 			return IsCenterWalled(a_direction);
 		}
-		return a_slot.GetNeighboorSlot(a_direction).IsEqualTo(center) && IsCenterWalled(Constants.GetOppositeDirection(a_direction));
+		return a_slot.GetNeighbourSlot(a_direction).IsEqualTo(center) && IsCenterWalled(Constants.GetOppositeDirection(a_direction));
 	}
 
 	private bool IsCenterWalled(Direction a_direction) {
@@ -100,7 +100,7 @@ public class CG_Board : MonoBehaviour, ICardReceiver {
 	private Dictionary<Direction, CG_Card> GetNeighbours(CG_Slot a_slot) {
 		Dictionary<Direction, CG_Card> neighbours = new Dictionary<Direction, CG_Card>();
 		foreach (Direction direction in Enum.GetValues(typeof(Direction))) {
-			CG_Slot slot = a_slot.GetNeighboorSlot(direction);
+			CG_Slot slot = a_slot.GetNeighbourSlot(direction);
 			if (slot.IsValid() && !IsSlotEmpty(slot) && !IsThereAWall(a_slot, direction)) {
 				neighbours[direction] = GetCard(slot);
 			}

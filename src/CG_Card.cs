@@ -300,8 +300,8 @@ public class CG_Card : MonoBehaviour {
 					break;
 				}
 		}
-		Sprite cardSprite = (Sprite)Resources.Load(fileName, typeof(Sprite));
-		frame.GetComponent<SpriteRenderer>().sprite = cardSprite;
+		Sprite frameSprite = (Sprite)Resources.Load(fileName, typeof(Sprite));
+		frame.GetComponent<SpriteRenderer>().sprite = frameSprite;
 	}
 	/// <summary>
 	/// Toggles between the two players and flags the Animator; an owner that is neither player

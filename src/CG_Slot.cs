@@ -17,7 +17,7 @@ public class CG_Slot
 	/// <summary>
 	/// The slot next to this one; it may lie off the board.
 	/// </summary>
-	public CG_Slot GetNeighboorSlot(Direction a_direction)
+	public CG_Slot GetNeighbourSlot(Direction a_direction)
 	{
 		switch (a_direction)
 		{

@@ -68,9 +68,9 @@ public class DM_CardSelected : MonoBehaviour
                 }
                 else
                 {
-                    // Check if the click is done on the card thumb
-                    Transform cardThumb = touchedElement.transform.FindChild("Image Secret Files");
-                    if (DeckManager.instance.isInside(cardThumb, mousePos))
+                    // Check if the click is done on the secret files image
+                    Transform secretFilesImage = touchedElement.transform.FindChild("Image Secret Files");
+                    if (DeckManager.instance.isInside(secretFilesImage, mousePos))
                     {
                         CardData card = CardManager.instance.getCard(int.Parse(touchedElement.name));
                         DeckManager.instance.showSelectedCardLoreWithData(card);
@@ -92,8 +92,7 @@ public class DM_CardSelected : MonoBehaviour
         card.transform.SetParent(this.gameObject.transform);
         card.name = cardData.index.ToString();
 
-        Vector3 pos;
-        pos = this.gameObject.transform.position;
+        Vector3 pos = this.gameObject.transform.position;
         // Previews are laid out without spacing, one card width apart.
         pos.x += cardsTotal * scroll.cardSize;
         card.transform.position = pos;
@@ -147,13 +146,13 @@ public class DM_CardSelected : MonoBehaviour
             return false;
         }
         // Finally, check if this is the canvas we are looking for
-        GameObject cro = GameObject.Find("Canvas");
-        if (cro == null)
+        GameObject canvasObject = GameObject.Find("Canvas");
+        if (canvasObject == null)
         {
             return false;
         }
             
-        Canvas canvas = cro.GetComponent<Canvas>();
+        Canvas canvas = canvasObject.GetComponent<Canvas>();
         if (eventSystem.currentSelectedGameObject.transform.IsChildOf(canvas.transform))
         {
             return true;

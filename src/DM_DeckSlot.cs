@@ -46,10 +46,10 @@ public class DM_DeckSlot : MonoBehaviour
     {
         if (!isPopped)
         {
-            Vector3 direction = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Vector2 dist;
-            dist.x = direction.x - firstTouchPosition.x;
-            dist.y = direction.y - firstTouchPosition.y;
+            dist.x = touchPosition.x - firstTouchPosition.x;
+            dist.y = touchPosition.y - firstTouchPosition.y;
             // Below the threshold a drag is treated as a tap and nothing pops.
             if (dist.magnitude > magnitude)
             {
@@ -61,12 +61,11 @@ public class DM_DeckSlot : MonoBehaviour
         }
         else
         {
-            Vector3 pozMouse;
-            pozMouse = new Vector3();
-            pozMouse.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
-            pozMouse.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
+            Vector3 mousePosition = new Vector3();
+            mousePosition.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+            mousePosition.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
             // Z is left at 0 so the dragged copy stays on the card plane.
-            currentCardDragged.transform.position = pozMouse;
+            currentCardDragged.transform.position = mousePosition;
         }
     }
 
@@ -74,7 +73,7 @@ public class DM_DeckSlot : MonoBehaviour
     {
         if (isPopped == true)
         {
-            Vector3 direction = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector3 dropPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             DM_CardThumb cardThumb = gameObject.GetComponent<DM_CardThumb>();
             // The source slot returns to its empty look for its level whether or not the drop
@@ -90,15 +89,15 @@ public class DM_DeckSlot : MonoBehaviour
             for (int i = 0; i < parentOfDeckSlots.childCount; i++)
             {
                 GameObject slot = parentOfDeckSlots.GetChild(i).gameObject;
-                Bounds checkSlot = slot.GetComponent<BoxCollider2D>().bounds;
+                Bounds slotBounds = slot.GetComponent<BoxCollider2D>().bounds;
                 // The hit box is widened to 200 by 200 around each slot's centre so near misses
                 // still count.
-                checkSlot.size = new Vector3(200, 200, 20);
+                slotBounds.size = new Vector3(200, 200, 20);
                 
-                if (checkSlot.Contains(direction))
+                if (slotBounds.Contains(dropPosition))
                 {
                     int cardIndex = this.currentCardDragged.GetComponent<DM_CardThumb>().GetIndex();
-                    if (DeckManager.instance.CanReceiveACard(cardIndex, direction))
+                    if (DeckManager.instance.CanReceiveACard(cardIndex, dropPosition))
                         slot.GetComponent<DM_DeckSlot>().PushCard(cardIndex);
                     // Only the first slot containing the point is tried, even if the card is
                     // refused.
@@ -120,13 +119,13 @@ public class DM_DeckSlot : MonoBehaviour
         if (cardIndex != -1)
         {
             GameObject obj = this.gameObject;
-            GameObject next = Instantiate(obj, obj.transform.position, obj.transform.rotation) as GameObject;
-            next.name = obj.name;
-            currentCardDragged = next;
-            next.transform.SetParent(null);
-            next.GetComponent<DM_CardThumb>().EnableCardDetails(false);
-            next.GetComponent<DM_CardThumb>().SetCardData(obj.GetComponent<DM_CardThumb>().GetIndex(), true);
-            GameObjectUtils.ChangeSortingLayerRecursively(next, "DraggedCardLayer");
+            GameObject copy = Instantiate(obj, obj.transform.position, obj.transform.rotation) as GameObject;
+            copy.name = obj.name;
+            currentCardDragged = copy;
+            copy.transform.SetParent(null);
+            copy.GetComponent<DM_CardThumb>().EnableCardDetails(false);
+            copy.GetComponent<DM_CardThumb>().SetCardData(obj.GetComponent<DM_CardThumb>().GetIndex(), true);
+            GameObjectUtils.ChangeSortingLayerRecursively(copy, "DraggedCardLayer");
             // Setting index -1 empties this slot while its copy is dragged.
             this.GetComponent<DM_CardThumb>().SetCardData(-1, true);
             

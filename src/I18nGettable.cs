@@ -22,7 +22,7 @@ public struct I18nGettable
 			if (elements.Length == 2)
 			{
 				var componentName = elements [0];
-				var propretyName = elements [1];
+				var propertyName = elements [1];
 
 				// GetComponent by string only matches the type name, so namespaced type names
 				// written by GetGettable may not resolve.
@@ -30,7 +30,7 @@ public struct I18nGettable
 
 				if (null != component)
 				{
-					var property = component.GetType().GetProperty(propretyName);
+					var property = component.GetType().GetProperty(propertyName);
 
 					if(property != null)
 					{

@@ -73,11 +73,11 @@ public class DataTests : Game
 	public void SlotsHaveNeighboursOnTheBoardOnly()
 	{
 		CG_Slot corner = new CG_Slot(0, 2);
-		Assert.False(corner.GetNeighboorSlot(Direction.TOP).IsValid());
-		Assert.False(corner.GetNeighboorSlot(Direction.LEFT).IsValid());
-		Assert.True(corner.GetNeighboorSlot(Direction.RIGHT).IsEqualTo(new CG_Slot(1, 2)));
-		Assert.True(corner.GetNeighboorSlot(Direction.BOTTOM).IsEqualTo(new CG_Slot(0, 1)));
-		Assert.False(new CG_Slot(2, 0).GetNeighboorSlot(Direction.RIGHT).IsValid());
+		Assert.False(corner.GetNeighbourSlot(Direction.TOP).IsValid());
+		Assert.False(corner.GetNeighbourSlot(Direction.LEFT).IsValid());
+		Assert.True(corner.GetNeighbourSlot(Direction.RIGHT).IsEqualTo(new CG_Slot(1, 2)));
+		Assert.True(corner.GetNeighbourSlot(Direction.BOTTOM).IsEqualTo(new CG_Slot(0, 1)));
+		Assert.False(new CG_Slot(2, 0).GetNeighbourSlot(Direction.RIGHT).IsValid());
 	}
 
 	static float[] Flat(Vector3[] a_points)
