@@ -32,9 +32,7 @@ public class CardDetails : MonoBehaviour
 		string imgPath = "Sprites/Cards/" + card.image;
 		// Resources.Load returns null if no sprite exists at this path, leaving the card image
 		// empty.
-		UnityEngine.Object cardSprite = Resources.Load (imgPath, typeof(Sprite));
-		Sprite tempSprite = cardSprite as Sprite;
-		cardImage.sprite = tempSprite;
+		cardImage.sprite = Resources.Load (imgPath, typeof(Sprite)) as Sprite;
 		topValue.sprite = CardManager.instance.GetSpriteValue (card.top);
 		rightValue.sprite = CardManager.instance.GetSpriteValue (card.right);
 		bottomValue.sprite = CardManager.instance.GetSpriteValue (card.bottom);

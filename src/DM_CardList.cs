@@ -71,8 +71,7 @@ public class DM_CardList : MonoBehaviour
         cardUIObj.transform.SetParent(this.gameObject.transform);
         cardUIObj.name = card.index.ToString();
 
-        Vector3 pos;
-        pos = this.gameObject.transform.position;
+        Vector3 pos = this.gameObject.transform.position;
         // Each thumb is placed one card width plus spacing to the right of the previous one.
         pos.x += cardsTotal * (scroll.cardSize + scroll.cardSpace);
         cardUIObj.transform.position = pos;

@@ -46,8 +46,7 @@ public class DM_CardThumb : MonoBehaviour {
 		// card.
 		if(a_cardIndex>0)
         {
-            CardData _data = CardManager.instance.getCard(a_cardIndex);
-            SetCardData(_data);
+            SetCardData(CardManager.instance.getCard(a_cardIndex));
             EnableCardDetails(true);
             if (autoload)
                 Load();

@@ -70,7 +70,7 @@ public class DeckManager : MonoBehaviour, ICardReceiver {
 	/// Keeps the other row on the same card.
 	/// </summary>
 	public void OnScroll(ScrollWithDragAndDrop a_scroll) {
-		ScrollWithDragAndDrop other = a_scroll == cardList.scroll ? (ScrollWithDragAndDrop)cardSelected.scroll : cardList.scroll;
+		ScrollWithDragAndDrop other = a_scroll == cardList.scroll ? cardSelected.scroll : cardList.scroll;
 		if (a_scroll.GetContentBlockWidth() > 0) {
 			other.SetOffset(a_scroll.GetOffset() * other.GetContentBlockWidth() / a_scroll.GetContentBlockWidth());
 		}

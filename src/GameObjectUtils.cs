@@ -7,9 +7,9 @@ public static class GameObjectUtils
 	/// </summary>
 	public static void ChangeSortingLayerRecursively(GameObject a_object, string a_layerName)
 	{
-		foreach (Component renderer in a_object.GetComponents(typeof(Renderer)))
+		foreach (Renderer renderer in a_object.GetComponents(typeof(Renderer)))
 		{
-			((Renderer)renderer).sortingLayerName = a_layerName;
+			renderer.sortingLayerName = a_layerName;
 		}
 		for (int i = 0; i < a_object.transform.childCount; i++)
 		{

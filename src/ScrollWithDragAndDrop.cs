@@ -47,7 +47,7 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 
 	protected Vector2 scrollOffset;
 	protected Vector2 firstTouchPosition;
-	protected float slowness;
+	protected float velocity;
 
 	protected GameObject currentCardDragged;
 	protected int currentDraggedCardPosition;
@@ -88,25 +88,25 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 
 		case ScrollState.ENDED :
 			Vector3 position = transform.position;
-			position.x += slowness;
+			position.x += velocity;
 			position.x = Mathf.Clamp(position.x, GetLeftBound(), GetRightBound());
 			transform.position = position;
 
 			// Inertia decays by 10% per frame, so coasting depends on frame rate.
-			slowness *= 0.9f;
+			velocity *= 0.9f;
 
 			// With paging on, coasting stops below 5 units per frame and snaps to a card; without
 			// it, it stops below 1.
-			if(isPagingEnable && Mathf.Abs(slowness) < 5)
+			if(isPagingEnable && Mathf.Abs(velocity) < 5)
 			{
 				pagingOrigin = transform.position.x;
 				// One card pitch is cardSize + cardSpace. With 100 and 20, x = 250 from the start
 				// gives 2.08, which rounds up to 2 or 3 depending on the last drag direction.
 				float exactIndex = (position.x - startPosition.x) / (cardSize + cardSpace);
 				int destIndex;
-				if(slowness > 0)
+				if(velocity > 0)
 					destIndex = Mathf.CeilToInt(exactIndex);
-				else if(slowness == 0)
+				else if(velocity == 0)
 					destIndex = Mathf.RoundToInt(exactIndex);
 				else
 					destIndex = Mathf.FloorToInt(exactIndex);
@@ -119,9 +119,9 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 				currentState = ScrollState.PAGING;
 
 			}
-			else if(Mathf.Abs(slowness) < 1)
+			else if(Mathf.Abs(velocity) < 1)
 			{
-				slowness = 0;
+				velocity = 0;
 				currentState = ScrollState.IDLE;
 			}
 			if(onScrollCallback != null)
@@ -197,15 +197,13 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 			dragPosition.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x + scrollOffset.x;
 			dragPosition.x = Mathf.Clamp(dragPosition.x, GetLeftBound(), GetRightBound());
 			// The last frame's movement becomes the starting inertia for ENDED.
-			slowness = dragPosition.x - transform.position.x;
+			velocity = dragPosition.x - transform.position.x;
 
 			transform.position = dragPosition;
 			break;
 		
 		case ScrollState.DRAG_CARD :
-			Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			Vector3 newPosition;
-			newPosition = new Vector3();
+			Vector3 newPosition = new Vector3();
 			newPosition.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
 			newPosition.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
 			currentCardDragged.transform.position = newPosition;
@@ -229,7 +227,7 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 			return;
 
 		case DragNDropMode.ONLY_CURRENT_ITEM :
-			if(!IsCurrentIemTouched())
+			if(!IsCurrentItemTouched())
 			{
 				currentState = ScrollState.STARTED;
 				return;
@@ -415,14 +413,12 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 	{
 		// The row can move left by the amount the content is wider than the visible size. When the
 		// content fits, both bounds equal the start position and the row cannot scroll.
-		int result = (int)(startPosition.x - Mathf.Max(0,GetContentWidth() - size.x));
-		return result;
+		return (int)(startPosition.x - Mathf.Max(0,GetContentWidth() - size.x));
 	}
 
 	int GetRightBound()
 	{
-		int result = (int)(startPosition.x);
-		return result;
+		return (int)startPosition.x;
 	}
 	
 	int GetContentWidth()
@@ -477,7 +473,7 @@ public class ScrollWithDragAndDrop : MonoBehaviour {
 	/// <summary>
 	/// False when no card stands at the current index, as in an empty row.
 	/// </summary>
-	public bool IsCurrentIemTouched()
+	public bool IsCurrentItemTouched()
 	{
 		int currentItemIndex = GetCurrentItemIndex();
 		return currentItemIndex >= 0 && currentItemIndex < GetNbOfElements() && GetTouchedElement() == GetCard(currentItemIndex);
