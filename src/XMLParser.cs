@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Xml;
 using System.IO;
-using UnityEngine.SocialPlatforms;
 using System.Xml.XPath;
 
 public class XMLParser
@@ -11,7 +10,7 @@ public class XMLParser
 	}
 
 	/// <summary>
-	/// a_fileURL is a Resources path without extension; a missing asset makes textl null and the
+	/// a_fileURL is a Resources path without extension; a missing asset makes textAsset null and the
 	/// next line throws.
 	/// </summary>
 	public static XmlNodeList Parse(string a_fileURL, string a_pattern)
@@ -19,17 +18,15 @@ public class XMLParser
 		DebugUtils.Assert (a_fileURL != null);
 		DebugUtils.Assert (a_pattern != null);
 
-        TextAsset textl = (TextAsset)Resources.Load(a_fileURL, typeof(TextAsset));
-		string text = textl.text;
+        TextAsset textAsset = (TextAsset)Resources.Load(a_fileURL, typeof(TextAsset));
+		string text = textAsset.text;
 
 		XmlDocument doc = new XmlDocument ();
 		// With no resolver, external DTDs and entities are not fetched while loading.
 		doc.XmlResolver = null;
-		var ss = new StringReader (text);
-		doc.Load (ss);
+		var reader = new StringReader (text);
+		doc.Load (reader);
 
-		XmlNodeList nodeList = doc.SelectNodes (a_pattern);
-
-		return nodeList;
+		return doc.SelectNodes (a_pattern);
 	}
 }

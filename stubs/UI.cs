@@ -92,11 +92,3 @@ namespace UnityEngine.EventSystems
 		public bool IsPointerOverGameObject() { return isPointerOverUI; }
 	}
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-	/// <summary>
-	/// Only so that the namespace that XMLParser names exists; nothing here is used.
-	/// </summary>
-	internal class SocialPlatformsNamespace { }
-}
