@@ -4,7 +4,7 @@ using UnityEngine;
 /// Game Object factory. Used to create instances of "Templated" prefabs
 /// </summary>
 public class GOFactory : MonoBehaviour {
-	//Referneces to "Template" prefabs
+	//References to "Template" prefabs
 	public GameObject cardTemplate;
 	public GameObject boardTemplate;
 

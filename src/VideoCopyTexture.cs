@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class VideoCopyTexture : MonoBehaviour {
 	
-	//Video srouce
+	//Video source
 	public MediaPlayerCtrl m_srcVideo;
 
 	// Use this for initialization
